@@ -1,5 +1,6 @@
 // Stand-in for Encompass and its SDK, which starts the plug-in.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using EllieMae.Encompass.BusinessObjects.Loans;
 using EllieMae.Encompass.ComponentModel;
@@ -24,7 +25,7 @@ namespace EllieMae.Encompass.BusinessObjects.Loans
 
     public class Loan
     {
-        public System.Collections.Generic.Dictionary<string, LoanField> Fields;
+        public Dictionary<string, LoanField> Fields;
 
         public event EventHandler<CancelableEventArgs> BeforeCommit;
 
